@@ -40,5 +40,10 @@ public static class AdaptadorControladorPulverizacao
         comando) =>
         new(comando.LitrosPorHectare);
 
+    public static Modelo.AgregadoControladoresEspecificos.ComandoPulverizacao CriarModelo(
+        this Mensagens.Pulverizacao.ControlandoPulverizacaoTransistorManual.ComandoPulverizacaoTransistorManual
+        comando) =>
+        new(comando.LitrosPorHectare);
+
     #endregion
 }

@@ -1,4 +1,3 @@
-using Solribex.Dominio.Mensagens.ModuloCapacidade;
 using Solribex.Framework.Aplicacao.Messaging;
 using Solribex.Framework.Modelo;
 using Solribex.Maquina.Controladores.Mensagens.Controladores;
@@ -6,7 +5,6 @@ using Solribex.Maquina.Controladores.Mensagens.Pulverizacao;
 using Solribex.Maquina.Controladores.Mensagens.Pulverizacao.ComandoPulverizacaoEspecifico;
 using Solribex.Maquina.Controladores.Mensagens.Pulverizacao.Eventos;
 using Solribex.Maquina.Controladores.Modelo.Pulverizacao;
-using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando.Servicos;
 
 
 namespace Solribex.Maquina.Controladores.CasosDeUso.Pulverizacao;

@@ -7,7 +7,6 @@ using Solribex.Maquina.Controladores.Mensagens.Controladores;
 using Solribex.Maquina.Controladores.Mensagens.Pulverizacao;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloPulverizacao.TiposControlador;
 using Solribex.Framework.Modelo;
-using Solribex.Maquina.Controladores.Modelo.PublicarMensagens;
 
 namespace Solribex.Maquina.Controladores.CasosDeUso.Pulverizacao
 {

@@ -23,7 +23,7 @@ internal sealed class ObtendoComandoPulverizacaoPonteH(RepositorioControlador<Me
 	ComandoPulverizacao> repositorioControlador) : 
 	QueryHandler<ObterComandoControlador<ComandoPulverizacaoPonteH>, Result<ComandoPulverizacaoPonteH, AvisosControlador>>
 {
-	private const IdentidadeTipoControladorPulverizacao IdentidadeTipoControlador = IdentidadeTipoControladorPulverizacao.ControladorPulverizacaoPonteH;
+	private const IdentidadeTipoControladorPulverizacao IdentidadeTipoControlador = IdentidadeTipoControladorPulverizacao.PonteH;
 
     public async Task<Result<ComandoPulverizacaoPonteH, AvisosControlador>> Handle(ObterComandoControlador<ComandoPulverizacaoPonteH> request, CancellationToken cancellationToken)
 	{

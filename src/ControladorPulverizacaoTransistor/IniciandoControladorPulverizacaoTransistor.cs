@@ -20,7 +20,6 @@ using Solribex.Maquina.Embarcado.Componentes.Mensagens.ModuloFrequencia.Controla
 using Solribex.Maquina.Controladores.Modelo.AgregadoControladores;
 using Solribex.Maquina.Controladores.Modelo.AgregadoControladoresEspecificos;
 using Solribex.Maquina.Controladores.Modelo.AgregadoDispositivosAplicando;
-using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosAplicando;
 using Solribex.Maquina.Mensagens.ModuloControlador.DispositivosControlando;
 using Solribex.Mathematics.Model.Dimensions;
 namespace Solribex.Maquina.Controladores.CasosDeUso.Pulverizacao.ControladorPulverizacaoTransistor;
@@ -41,7 +40,7 @@ internal sealed class IniciandoControladorPulverizacaoTransistor(
     private readonly Bus bus = bus;
     private readonly ServicoControladorEspecificoFabrica<MetasSensorPulverizacao, MetasAlarmePulverizacao, MetasIndicadorPulverizacao, ParametroTipoAplicacaoPulverizacao, IndicadoresPulverizacao, SensoresPulverizacao, ComandoPulverizacao> fabricaControladorEspecifico = fabricaControladorEspecifico;
 
-    private const IdentidadeTipoControladorPulverizacao IdentidadeTipoControlador = IdentidadeTipoControladorPulverizacao.pulverizacaoTransistor;
+    private const IdentidadeTipoControladorPulverizacao IdentidadeTipoControlador = IdentidadeTipoControladorPulverizacao.Transistor;
 
     public async Task<AvisosPulverizacaoTransistor> Handle(
         IniciarControlador<AvisosPulverizacaoTransistor> request,

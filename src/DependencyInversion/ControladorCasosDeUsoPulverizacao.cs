@@ -1,6 +1,7 @@
 using Solribex.Infraestrutura.Dependency;
 using Solribex.Maquina.Controladores.CasosDeUso.Pulverizacao.ControladorPulverizacaoPonteH;
 using Solribex.Maquina.Controladores.CasosDeUso.Pulverizacao.ControladorPulverizacaoTransistor;
+using Solribex.Maquina.Controladores.CasosDeUso.Pulverizacao.ControladorPulverizacaoTransistorManual;
 using Solribex.Maquina.Controladores.CasosDeUso.Pulverizacao.ComandoPulverizacaoEspecifico;
 using Solribex.Maquina.Controladores.Mensagens.Pulverizacao;
 using Solribex.Maquina.Controladores.Mensagens.Pulverizacao.ComandoPulverizacaoEspecifico;
@@ -38,6 +39,10 @@ public sealed class ControladorCasosDeUsoPulverizacao : ImmutableContainerBuilde
         yield return CreateSingleton<ObtendoComandoPulverizacaoTransistor>();
 
         yield return CreateSingleton<AlterandoComandoCalibracao>();
+        yield return CreateSingleton<AlterandoComandoCalibrarPulsosFluxometro>();
+        yield return CreateSingleton<AlterandoComandoLitrosAbastecidoNoTanque>();
+        yield return CreateSingleton<AlterandoComandoPulverizacaoTransistorManual>();
+        yield return CreateSingleton<AlterandoComandoPulverizacaoLitroTransistorManual>();
         
         yield return CreateSingleton<AlterandoComandoSetDoseTeorica>();
 
