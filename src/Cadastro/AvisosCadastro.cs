@@ -1,0 +1,7 @@
+namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens;
+
+public enum AvisosCadastro
+{
+    Nenhum,
+    DispositivoNaoEncontrado
+}

@@ -1,0 +1,3 @@
+namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloPulverizacao.Alarmes;
+
+public sealed class MetasAlarmePulverizacao;

@@ -1,0 +1,5 @@
+namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloPulverizacao.Indicadores;
+
+public sealed class MetasIndicadorPulverizacao;
+
+public sealed class IndicadoresPulverizacao;

@@ -1,0 +1,5 @@
+namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloPulverizacao.Sensores;
+
+public sealed class MetasSensorPulverizacao;
+
+public sealed class SensoresPulverizacao;

@@ -1,0 +1,3 @@
+namespace Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloPulverizacao.TiposAplicacao;
+
+public sealed class ParametroTipoAplicacaoPulverizacao;

@@ -1,0 +1,3 @@
+namespace Solribex.Dominio.Mensagens.ModuloCapacidade.Dados;
+
+public sealed record IdentidadeDispositivo(int Valor);

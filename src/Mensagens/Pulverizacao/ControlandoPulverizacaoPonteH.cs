@@ -1,0 +1,3 @@
+namespace Solribex.Maquina.Controladores.Mensagens.Pulverizacao.ControlandoPulverizacaoPonteH;
+
+public sealed record ComandoPulverizacaoPonteH(float LitrosPorHectare);
