@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloPulverizacao.TiposAplicacao;
 using Solribex.Maquina.Cadastro.DominioControlador.Mensagens.ModuloBase.DispositivosControlando;
 using Solribex.Maquina.Controladores.Mensagens.Controladores;
@@ -85,7 +86,7 @@ public sealed class CasosDeUsoTests
     [Fact]
     public async Task AlterarDoseTransistorManual()
     {
-        var fabrica = new ServicoControladorEspecificoPulverizacaoFabrica(modulo.ServicoControlador.Repositorio);
+        var fabrica = modulo.Container.GetRequiredService<ServicoControladorEspecificoPulverizacaoFabrica>();
         var identidade = Modulo.Identidade(ControladorTransistorManual);
         await modulo.ServicoControlador.Inicializar(Modulo.Dispositivo,
             new DispositivoControlando<ParametroTipoAplicacaoPulverizacao>(identidade, Modulo.Eletronica, []), Guid.NewGuid(),

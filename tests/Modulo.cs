@@ -52,7 +52,7 @@ internal sealed class Modulo
             RegistrarComponentes(new SensorPosicaoPreciso(new(41)));
     }
 
-    public List<object> Eventos => Container.GetRequiredService<EventosCapturados.Capturador>();
+    public List<object> Eventos => Container.GetRequiredService<EventosCapturados.Capturador>().Eventos;
 
     public void RegistrarComponentes(params Componente[] componentes) =>
         Container.GetRequiredService<ComponentesMicrocontroladores>().Registrar(Microcontrolador, Eletronica, componentes);
@@ -82,13 +82,15 @@ internal sealed class Modulo
 
     private sealed class EventosCapturados() : ImmutableContainerBuilder(new[] { CreateSingleton<Capturador>() }.WithAbstractions())
     {
-        public sealed class Capturador : List<object>,
+        public sealed class Capturador :
             EventSubscriber<ComandoControladorAlterado<ComandoPulverizacaoTransistor>>,
             EventSubscriber<ComandoControladorAlterado<ComandoPulverizacaoPonteH>>,
             EventSubscriber<ComandoControladorAlterado<ComandoPulverizacaoTransistorManual>>,
             EventSubscriber<ComandoCalibracaoAlterado>,
             EventSubscriber<ComandoPulverizacaoLitroTransistorManualAlterado>
         {
+            public List<object> Eventos { get; } = [];
+
             public Task Handle(ComandoControladorAlterado<ComandoPulverizacaoTransistor> evento, CancellationToken cancellationToken) => Capturar(evento);
             public Task Handle(ComandoControladorAlterado<ComandoPulverizacaoPonteH> evento, CancellationToken cancellationToken) => Capturar(evento);
             public Task Handle(ComandoControladorAlterado<ComandoPulverizacaoTransistorManual> evento, CancellationToken cancellationToken) => Capturar(evento);
@@ -97,7 +99,7 @@ internal sealed class Modulo
 
             private Task Capturar(object evento)
             {
-                Add(evento);
+                Eventos.Add(evento);
                 return Task.CompletedTask;
             }
         }
