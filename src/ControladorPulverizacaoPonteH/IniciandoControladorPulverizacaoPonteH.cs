@@ -28,19 +28,19 @@ internal sealed class IniciandoControladorPulverizacaoPonteH(
     public async Task<AvisosControlador> Handle(IniciarControlador<AvisosControlador> request,
         EventPublisher eventPublisher, CancellationToken cancellationToken)
     {
-        var dispositivoControlandoDecorate = await RepositorioDispositivoControlandoPulverizacao.Obter(bus, request.Solicitante, request.IdentidadeDispositivo, IdentidadeTipoControlador, cancellationToken).NoSync();
-        if (!dispositivoControlandoDecorate.TryGetValue(out var dispositivoControlando, out var avisosDispositivoControlando))
+        var resultadoDispositivoControlando = await RepositorioDispositivoControlandoPulverizacao.Obter(bus, request.Solicitante, request.IdentidadeDispositivo, IdentidadeTipoControlador, cancellationToken).NoSync();
+        if (!resultadoDispositivoControlando.TryGetValue(out var dispositivoControlando, out var avisosDispositivoControlando))
             return avisosDispositivoControlando.CriarAvisosControlador();
 
-        var dispositivoAplicandoDecorate = await RepositorioDispositivoAplicandoPulverizacao.ObterOuInicializar(bus, request.IdentidadeDispositivo, request.IdentidadeDispositivo, cancellationToken).NoSync();
-        if (!dispositivoAplicandoDecorate.TryGetValue(out var dispositivoAplicando, out var avisosDispositivoAplicando))
+        var resultadoDispositivoAplicando = await RepositorioDispositivoAplicandoPulverizacao.ObterOuInicializar(bus, request.IdentidadeDispositivo, request.IdentidadeDispositivo, cancellationToken).NoSync();
+        if (!resultadoDispositivoAplicando.TryGetValue(out var dispositivoAplicando, out var avisosDispositivoAplicando))
             return avisosDispositivoAplicando.CriarAvisosControlador();
 
         // A device with no controlling device of this type gets one, a section per applying section.
         if (dispositivoControlando == null)
         {
-            var dispositivoControlandoCriandoDecorate = await RepositorioDispositivoControlandoPulverizacao.ObterOuInicializar(bus, request.IdentidadeDispositivo, request.IdentidadeDispositivo, IdentidadeTipoControlador, [.. dispositivoAplicando.Secoes.Select(c => c.Dimensao)], cancellationToken).NoSync();
-            if (!dispositivoControlandoCriandoDecorate.TryGetValue(out dispositivoControlando, out avisosDispositivoControlando))
+            var resultadoDispositivoControlandoCriado = await RepositorioDispositivoControlandoPulverizacao.ObterOuInicializar(bus, request.IdentidadeDispositivo, request.IdentidadeDispositivo, IdentidadeTipoControlador, [.. dispositivoAplicando.Secoes.Select(c => c.Dimensao)], cancellationToken).NoSync();
+            if (!resultadoDispositivoControlandoCriado.TryGetValue(out dispositivoControlando, out avisosDispositivoControlando))
                 return avisosDispositivoControlando.CriarAvisosControlador();
         }
 

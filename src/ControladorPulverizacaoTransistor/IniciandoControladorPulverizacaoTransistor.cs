@@ -32,11 +32,11 @@ namespace Solribex.Maquina.Controladores.CasosDeUso.Pulverizacao.ControladorPulv
 internal sealed class IniciandoControladorPulverizacaoTransistor(
     Bus bus,
     ServicoControladorEspecificoFabrica<MetasSensorPulverizacao, MetasAlarmePulverizacao, MetasIndicadorPulverizacao, ParametroTipoAplicacaoPulverizacao, IndicadoresPulverizacao, SensoresPulverizacao, ComandoPulverizacao> fabricaControladorEspecifico,
-    ServicoControlador<MetasSensorPulverizacao, MetasAlarmePulverizacao, MetasIndicadorPulverizacao, ParametroTipoAplicacaoPulverizacao, IndicadoresPulverizacao, SensoresPulverizacao, ComandoPulverizacao> repositorioControlador) : CommandHandler<
+    ServicoControlador<MetasSensorPulverizacao, MetasAlarmePulverizacao, MetasIndicadorPulverizacao, ParametroTipoAplicacaoPulverizacao, IndicadoresPulverizacao, SensoresPulverizacao, ComandoPulverizacao> servicoControlador) : CommandHandler<
         IniciarControlador<AvisosPulverizacaoTransistor>,
         AvisosPulverizacaoTransistor>
 {
-    private readonly ServicoControlador<MetasSensorPulverizacao, MetasAlarmePulverizacao, MetasIndicadorPulverizacao, ParametroTipoAplicacaoPulverizacao, IndicadoresPulverizacao, SensoresPulverizacao, ComandoPulverizacao> repositorioControlador = repositorioControlador;
+    private readonly ServicoControlador<MetasSensorPulverizacao, MetasAlarmePulverizacao, MetasIndicadorPulverizacao, ParametroTipoAplicacaoPulverizacao, IndicadoresPulverizacao, SensoresPulverizacao, ComandoPulverizacao> servicoControlador = servicoControlador;
     private readonly Bus bus = bus;
     private readonly ServicoControladorEspecificoFabrica<MetasSensorPulverizacao, MetasAlarmePulverizacao, MetasIndicadorPulverizacao, ParametroTipoAplicacaoPulverizacao, IndicadoresPulverizacao, SensoresPulverizacao, ComandoPulverizacao> fabricaControladorEspecifico = fabricaControladorEspecifico;
 
@@ -47,12 +47,12 @@ internal sealed class IniciandoControladorPulverizacaoTransistor(
         EventPublisher eventPublisher,
         CancellationToken cancellationToken)
     {
-        var dispositivoControlandoDecorate = await RepositorioDispositivoControlandoPulverizacao.Obter(bus, request.Solicitante, request.IdentidadeDispositivo, IdentidadeTipoControlador, cancellationToken).NoSync();
-        if (!dispositivoControlandoDecorate.TryGetValue(out var dispositivoControlando, out var avisosDispositivoControlando))
+        var resultadoDispositivoControlando = await RepositorioDispositivoControlandoPulverizacao.Obter(bus, request.Solicitante, request.IdentidadeDispositivo, IdentidadeTipoControlador, cancellationToken).NoSync();
+        if (!resultadoDispositivoControlando.TryGetValue(out var dispositivoControlando, out var avisosDispositivoControlando))
             return AdaptadorControlador.CriarAvisosControlador(avisosDispositivoControlando);
 
-        var dispositivoAplicandoIdentidadeDecorate = await RepositorioDispositivoAplicandoPulverizacao.ObterOuInicializar(bus, request.IdentidadeDispositivo, request.IdentidadeDispositivo, cancellationToken).NoSync();
-        if (!dispositivoAplicandoIdentidadeDecorate.TryGetValue(out var dispositivoAplicandoIdentidade, out var avisosDispositivoAplicando))
+        var resultadoDispositivoAplicando = await RepositorioDispositivoAplicandoPulverizacao.ObterOuInicializar(bus, request.IdentidadeDispositivo, request.IdentidadeDispositivo, cancellationToken).NoSync();
+        if (!resultadoDispositivoAplicando.TryGetValue(out var dispositivoAplicando, out var avisosDispositivoAplicando))
             return AdaptadorControlador.CriarAvisosControlador(avisosDispositivoAplicando);
 
         // A successful lookup can still yield null when no controlling device exists yet for this
@@ -61,23 +61,23 @@ internal sealed class IniciandoControladorPulverizacaoTransistor(
         {
             // The new device gets one section per section of the applying device, in the same
             // order and with the same dimensions.
-            var dispositivoControlandoCriandoDecorate = await RepositorioDispositivoControlandoPulverizacao.ObterOuInicializar(bus, request.IdentidadeDispositivo, request.IdentidadeDispositivo, IdentidadeTipoControlador, [.. dispositivoAplicandoIdentidade.Secoes.Select(c => c.Dimensao)], cancellationToken).NoSync();
-            if (!dispositivoControlandoCriandoDecorate.TryGetValue(out dispositivoControlando, out avisosDispositivoControlando))
+            var resultadoDispositivoControlandoCriado = await RepositorioDispositivoControlandoPulverizacao.ObterOuInicializar(bus, request.IdentidadeDispositivo, request.IdentidadeDispositivo, IdentidadeTipoControlador, [.. dispositivoAplicando.Secoes.Select(c => c.Dimensao)], cancellationToken).NoSync();
+            if (!resultadoDispositivoControlandoCriado.TryGetValue(out dispositivoControlando, out avisosDispositivoControlando))
                 return AdaptadorControlador.CriarAvisosControlador(avisosDispositivoControlando);
         }
 
         if (dispositivoControlando != null)
         {
-            var configuracaoDecorate = await ChecarConfiguracao(request.IdentidadeDispositivo, dispositivoControlando, cancellationToken).NoSync();
+            var configurado = await ChecarConfiguracao(request.IdentidadeDispositivo, dispositivoControlando, cancellationToken).NoSync();
             // A device that already checks out is left untouched unless reconfiguration is
             // explicitly requested.
-            if (!configuracaoDecorate || request.Reconfigurar)
+            if (!configurado || request.Reconfigurar)
             {
                 // When Reconfigurar is set, the result is true even if Configurar returned false.
                 // The device is then saved and the controller started with whatever assignments
                 // were made.
-                configuracaoDecorate = await Configurar(request.Solicitante, dispositivoControlando, cancellationToken).NoSync() || request.Reconfigurar;
-                if (configuracaoDecorate)
+                configurado = await Configurar(request.Solicitante, dispositivoControlando, cancellationToken).NoSync() || request.Reconfigurar;
+                if (configurado)
                 {
                     // Saving is needed so the assignments made by Configurar persist beyond this
                     // start.
@@ -87,16 +87,16 @@ internal sealed class IniciandoControladorPulverizacaoTransistor(
                     return AvisosPulverizacaoTransistor.CtrValidandoMicrocontrolador;
             }
 
-            // configuracaoDecorate tells the controller whether its components are fully assigned.
+            // configurado tells the controller whether its components are fully assigned.
             // The remaining arguments are fixed timing, distance and ratio settings for this
             // controller type.
-            var inicializar = await repositorioControlador.Inicializar(
+            var inicializar = await servicoControlador.Inicializar(
                 request.Solicitante,
                 dispositivoControlando,
                 request.SessaoDoDispositivo,
                  fabricaControladorEspecifico.Criar(dispositivoControlando.Identidade.IdentidadeTipoControlador),
                 new Time.Millisecond(100f),
-                configuracaoDecorate,
+                configurado,
                 true,
                 true,
                 new Time.Minute(1f),
@@ -125,21 +125,21 @@ internal sealed class IniciandoControladorPulverizacaoTransistor(
         if (dispositivoControlando.ComponenteTeoricoSensorPosicao.IdentidadeComponente == null)
             return false;
 
-        var sensorPosicaoGetDecorate = await bus.Send(new ObterSensorPosicao(solicitante, dispositivoControlando.ComponenteTeoricoSensorPosicao.IdentidadeComponente), cancellationToken).NoSync();
-        if (!sensorPosicaoGetDecorate.TryGetValue(out var sensorPosicao, out var avisosSensorPosicao))
+        var resultadoSensorPosicao = await bus.Send(new ObterSensorPosicao(solicitante, dispositivoControlando.ComponenteTeoricoSensorPosicao.IdentidadeComponente), cancellationToken).NoSync();
+        if (!resultadoSensorPosicao.TryGetValue(out var sensorPosicao, out var avisosSensorPosicao))
         {
             // The position sensor may be either an ordinary or a precise one, so the precise
             // lookup is tried when the ordinary one fails.
-            var sensorPosicaoPreciseGetDecorate = await bus.Send(new ObterSensorPosicaoPreciso(solicitante, dispositivoControlando.ComponenteTeoricoSensorPosicao.IdentidadeComponente), cancellationToken).NoSync();
-            if (!sensorPosicaoPreciseGetDecorate.TryGetValue(out var sensorPosicaoPrecise, out var avisosSensorPosicaoPrecise))
+            var resultadoSensorPosicaoPreciso = await bus.Send(new ObterSensorPosicaoPreciso(solicitante, dispositivoControlando.ComponenteTeoricoSensorPosicao.IdentidadeComponente), cancellationToken).NoSync();
+            if (!resultadoSensorPosicaoPreciso.TryGetValue(out var sensorPosicaoPreciso, out var avisosSensorPosicaoPreciso))
                 return false;
         }
 
         if (dispositivoControlando.ComponenteTeorico1.IdentidadeComponente == null)
             return false;
 
-        var controladorDeFluxoIncrementalGetDecorate = await bus.Send(new ObterControladorFluxoIncremental(solicitante, dispositivoControlando.ComponenteTeorico1.IdentidadeComponente), cancellationToken).NoSync();
-        if (!controladorDeFluxoIncrementalGetDecorate.TryGetValue(out var controladorDeFluxoIncremental, out var avisosControladorDeFluxoIncremental))
+        var resultadoControladorFluxoIncremental = await bus.Send(new ObterControladorFluxoIncremental(solicitante, dispositivoControlando.ComponenteTeorico1.IdentidadeComponente), cancellationToken).NoSync();
+        if (!resultadoControladorFluxoIncremental.TryGetValue(out var controladorDeFluxoIncremental, out var avisosControladorDeFluxoIncremental))
             return false;
 
         foreach (var secao in dispositivoControlando.Secoes)
@@ -147,8 +147,8 @@ internal sealed class IniciandoControladorPulverizacaoTransistor(
             if (secao.ComponenteTeorico0.IdentidadeComponente == null)
                 return false;
 
-            var saidaTransistorGetDecorate = await bus.Send(new ObterSaidaTransistor(solicitante, secao.ComponenteTeorico0.IdentidadeComponente), cancellationToken).NoSync();
-            if (!saidaTransistorGetDecorate.TryGetValue(out var saidaTransistor, out var avisosSaidaTransistor))
+            var resultadoSaidaTransistor = await bus.Send(new ObterSaidaTransistor(solicitante, secao.ComponenteTeorico0.IdentidadeComponente), cancellationToken).NoSync();
+            if (!resultadoSaidaTransistor.TryGetValue(out var saidaTransistor, out var avisosSaidaTransistor))
                 return false;
         }
 
@@ -164,35 +164,35 @@ internal sealed class IniciandoControladorPulverizacaoTransistor(
         // All later lookups except the fallback sensor query are limited to this microcontroller.
         var identidadeMicrocontrolador = await ServicoSessaoDeTrabalho.ObterMicrocontrolador(bus, solicitante, dispositivoControlando.IdentidadeEletronica, cancellationToken).NoSync();
 
-        var sensoresPositionPreciseGetDecorate = await bus.Send(new ObterTodosSensoresPosicaoPreciso(solicitante, identidadeMicrocontrolador), cancellationToken).NoSync();
-        if (!sensoresPositionPreciseGetDecorate.TryGetValue(out var sensoresPositionPrecise, out var avisosSensoresPositionPrecise) || sensoresPositionPrecise.Length == 0)
+        var resultadoSensoresPosicaoPreciso = await bus.Send(new ObterTodosSensoresPosicaoPreciso(solicitante, identidadeMicrocontrolador), cancellationToken).NoSync();
+        if (!resultadoSensoresPosicaoPreciso.TryGetValue(out var sensoresPosicaoPreciso, out var avisosSensoresPosicaoPreciso) || sensoresPosicaoPreciso.Length == 0)
         {
             // This path runs when no precise sensors are found or the query fails. It falls back
             // to ordinary position sensors, and this query passes null instead of the
             // microcontroller identity.
-            var sensoresPositionGetDecorate = await bus.Send(new ObterTodosSensoresPosicao(solicitante, null), cancellationToken).NoSync();
-            if (!sensoresPositionGetDecorate.TryGetValue(out var sensoresPosition, out var avisosSensoresPosition) || sensoresPosition.Length == 0)
+            var resultadoSensoresPosicao = await bus.Send(new ObterTodosSensoresPosicao(solicitante, null), cancellationToken).NoSync();
+            if (!resultadoSensoresPosicao.TryGetValue(out var sensoresPosicao, out var avisosSensoresPosicao) || sensoresPosicao.Length == 0)
                 return false;
             // Only the first sensor of the list is used. An empty list of either kind ends
             // configuration with false.
-            dispositivoControlando.ComponenteTeoricoSensorPosicao.IdentidadeComponente = sensoresPosition[0].Identidade;
+            dispositivoControlando.ComponenteTeoricoSensorPosicao.IdentidadeComponente = sensoresPosicao[0].Identidade;
         }
         else
-            dispositivoControlando.ComponenteTeoricoSensorPosicao.IdentidadeComponente = sensoresPositionPrecise[0].Identidade;
+            dispositivoControlando.ComponenteTeoricoSensorPosicao.IdentidadeComponente = sensoresPosicaoPreciso[0].Identidade;
 
-        var controladorFluxoIncrementalGetDecorate = await bus.Send(new ObterTodosControladoresFluxoIncremental(solicitante, identidadeMicrocontrolador), cancellationToken).NoSync();
-        if (!controladorFluxoIncrementalGetDecorate.TryGetValue(out var controladorFluxoIncremental, out var avisosControladorFluxoIncremental) || controladorFluxoIncremental.Length == 0)
+        var resultadoControladoresFluxoIncremental = await bus.Send(new ObterTodosControladoresFluxoIncremental(solicitante, identidadeMicrocontrolador), cancellationToken).NoSync();
+        if (!resultadoControladoresFluxoIncremental.TryGetValue(out var controladoresFluxoIncremental, out var avisosControladoresFluxoIncremental) || controladoresFluxoIncremental.Length == 0)
             return false;
         // Sorting makes the choice of the first flow controller independent of the order the bus
         // returns them in.
-        controladorFluxoIncremental = [.. controladorFluxoIncremental.OrderBy(x => x.Identidade)];
-        dispositivoControlando.ComponenteTeorico1.IdentidadeComponente = controladorFluxoIncremental[0].Identidade;
+        controladoresFluxoIncremental = [.. controladoresFluxoIncremental.OrderBy(x => x.Identidade)];
+        dispositivoControlando.ComponenteTeorico1.IdentidadeComponente = controladoresFluxoIncremental[0].Identidade;
 
-        var saidaTransistorGetDecorate = await bus.Send(new ObterTodasSaidasTransistor(solicitante, identidadeMicrocontrolador), cancellationToken).NoSync();
+        var resultadoSaidasTransistor = await bus.Send(new ObterTodasSaidasTransistor(solicitante, identidadeMicrocontrolador), cancellationToken).NoSync();
         // The output list must hold at least one output per section plus two. For 4 sections that
         // means 6 outputs. The first output in sorted order goes to ComponenteTeorico2, sections
         // take outputs from position 2 onward, and position 1 is not assigned here.
-        if (!saidaTransistorGetDecorate.TryGetValue(out var saidasTransistor, out var avisosSaidasTransistor) || saidasTransistor.Length < dispositivoControlando.Secoes.Count + 2)
+        if (!resultadoSaidasTransistor.TryGetValue(out var saidasTransistor, out var avisosSaidasTransistor) || saidasTransistor.Length < dispositivoControlando.Secoes.Count + 2)
             return false;
         // Sorting by identity makes the output-to-section mapping the same on every run, as long
         // as the set of outputs does not change.
