@@ -22,7 +22,7 @@ using Solribex.Maquina.Controladores.Modelo.AgregadoControladoresEspecificos;
 
 using Solribex.Maquina.Controladores.Mensagens.Controladores;
 using Solribex.Maquina.Controladores.Mensagens.Controladores.Eventos;
-using CasoDeUso = Solribex.Maquina.Controladores.Mensagens.Controladores;
+using MensagemControlador = Solribex.Maquina.Controladores.Mensagens.Controladores;
 
 using MensagemPulveriza = Solribex.Maquina.Controladores.Mensagens.Pulverizacao.ControlandoPulverizacaoTransistorManual;
 
@@ -32,7 +32,7 @@ namespace Solribex.Maquina.Controladores.CasosDeUso.Pulverizacao.ControladorPulv
 	/// Handles a generic change controller command carrying a manual transistor spraying command
 	/// and publishes the changed event only on success.
 	/// </summary>
-	internal sealed class AlterandoComandoPulverizacaoTransistorManual : CommandHandler<CasoDeUso.AlterarComandoControlador<MensagemPulveriza.ComandoPulverizacaoTransistorManual>, AvisosControlador>
+	internal sealed class AlterandoComandoPulverizacaoTransistorManual : CommandHandler<MensagemControlador.AlterarComandoControlador<MensagemPulveriza.ComandoPulverizacaoTransistorManual>, AvisosControlador>
 	{
 		/// <summary>
 		/// Fixed controller type; every request is treated as the manual transistor controller no
@@ -54,7 +54,7 @@ namespace Solribex.Maquina.Controladores.CasosDeUso.Pulverizacao.ControladorPulv
 			this.servicoControlador = servicoControlador;
 		}
 
-		public async Task<AvisosControlador> Handle(CasoDeUso.AlterarComandoControlador<MensagemPulveriza.ComandoPulverizacaoTransistorManual> request, EventPublisher eventPublisher, CancellationToken cancellationToken)
+		public async Task<AvisosControlador> Handle(MensagemControlador.AlterarComandoControlador<MensagemPulveriza.ComandoPulverizacaoTransistorManual> request, EventPublisher eventPublisher, CancellationToken cancellationToken)
 		{   		
 			// The identity pairs the request device with the spraying application and this
 			// controller type, so the generic controller service knows which controller to change.
